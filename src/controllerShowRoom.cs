@@ -335,7 +335,7 @@ public class controllerShowRoom : MonoBehaviour {
         if (bundleResources [i] == null && bundleWWW [i] != null && bundleWWW [i].error == null) {
 			bundleResources [i] = bundleWWW [i].assetBundle;
 		} else {
-			Debug.Log ((bundleWWW [i].error).ToString ());
+			Debug.Log (bundleWWW [i].error);
 		}
 
 		if (bundleResources [i] != null && bundleResources [i].Contains (AssetName + i)) {
