@@ -131,7 +131,7 @@ public static class Player
                 + " | skybox " + (RenderSettings.skybox?.name ?? "none"),
             "active: " + string.Join(" ", active.Select(g => g.name)),
         }.Concat(active.SelectMany(g => g.Components).Select(c =>
-            c is Text t && t.enabled ? "text " + c.gameObject.name + ": " + t.text.Replace("\n", " / ")
+            c is Text t && t.enabled && t.text != "" ? "text " + c.gameObject.name + ": " + t.text.Replace("\n", " / ")
             : c is Image i && i.sprite != null ? "image " + c.gameObject.name + ": " + i.sprite.name
             : c is Animator an && an.state != "" ? "animation " + c.gameObject.name + ": " + an.state
             : null).Where(s => s != null));

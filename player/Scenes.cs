@@ -18,6 +18,7 @@ public class Scenes
     static readonly Dictionary<string, string> aliases = new Dictionary<string, string>
     {
         ["scrMediaAudio"] = "sphereAudio", ["Panel"] = "infoPanelV", ["Panel2"] = "panelInfoTop", ["PanelH"] = "infoPanelH", ["PanelH2"] = "panelInfoHTop",
+        ["CanvasVertical"] = "CanvasV", ["CanvasHorizontal"] = "CanvasH",
     };
     static readonly Dictionary<string, Type> extras = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
     {
@@ -47,7 +48,7 @@ public class Scenes
     GameObject Obj(string name, GameObject parent = null)
     {
         if (objects.TryGetValue(name, out var g)) return g;
-        if (parents.TryGetValue(name, out var p)) parent = Obj(p, parent);
+        if (defaultParent != null && parents.TryGetValue(name, out var p)) parent = Obj(p, parent);
         return objects[name] = new GameObject(name, parent ?? defaultParent);
     }
 
@@ -59,6 +60,18 @@ public class Scenes
     {
         for (; g != null; g = g.parent) if (g.name.StartsWith("modulo", StringComparison.OrdinalIgnoreCase)) return g;
         return null;
+    }
+
+    // An object that scripts of two modules name sits outside both.
+    static GameObject Shared(GameObject g, GameObject module)
+    {
+        var own = ModuleOf(g);
+        if (own != null && module != null && own != module && own == g.parent)
+        {
+            own.children.Remove(g);
+            g.parent = null;
+        }
+        return g;
     }
 
     // Fills every public field left empty, as the scene file would.
@@ -79,7 +92,7 @@ public class Scenes
     object Value(Type type, string name, GameObject module, MonoBehaviour script)
     {
         if (aliases.TryGetValue(name, out var alias)) name = alias;
-        if (type == typeof(GameObject)) return Obj(name, module);
+        if (type == typeof(GameObject)) return Shared(Obj(name, module), module);
         if (type == typeof(Material)) return new Material(name);
         if (typeof(Texture).IsAssignableFrom(type)) return new Texture2D(4, 4, TextureFormat.RGB24, false) { name = name };
         if (type == typeof(int[])) return PhotoCounts;
@@ -102,7 +115,7 @@ public class Scenes
         }
         if (typeof(Component).IsAssignableFrom(type))
         {
-            var g = Obj(name, module);
+            var g = Shared(Obj(name, module), module);
             return g.Components.FirstOrDefault(type.IsInstanceOfType) ?? g.AddComponent(type);
         }
         return null;
@@ -177,7 +190,8 @@ public class Scenes
         s.Finish();
         s.Inactive("moduloDigital moduloVR moduloAR showroom1 showroom2 showroom3 showroom4 showroom5 infoPanelV panelInfoTop infoPanelH panelInfoHTop "
             + "WarningV WarningH WarningC canvasConexion Gif camaraVideo camaraTochaObjeto PlanoRojoCardboard panelDescargando textoFinalizar Play "
-            + "canvasVideoPanelCardboard panelConfirmacionShowRoom");
+            + "canvasVideoPanelCardboard panelConfirmacionShowRoom Borrar "
+            + "panelSharePhotoV panelRecordVideoV panelShareVideoV panelSharePhotoH panelRecordVideoH panelShareVideoH");
         Engine.EndBuild();
     }
 }

@@ -220,7 +220,7 @@ public class videoDigitalController : MonoBehaviour {
 			controllerDigital.internetOn = true;
 			controllerDigital.peticionTerminada = true;
 		} else {
-			controllerDigital.internetOn = true;
+			controllerDigital.internetOn = false;
 			controllerDigital.peticionTerminada = true;
 		}
 

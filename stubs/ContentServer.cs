@@ -8,17 +8,27 @@ using System.Threading;
 
 public class ContentServer
 {
-    readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+    TcpListener listener;
     readonly string root;
+    int port;
 
     public ContentServer(string root)
     {
         this.root = root;
-        listener.Start();
-        new Thread(Accept) { IsBackground = true }.Start();
+        Start();
     }
 
-    public string Url => "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+    public string Url => "http://127.0.0.1:" + port + "/";
+
+    // Listens again on the same port after a Stop.
+    public void Start()
+    {
+        listener = new TcpListener(IPAddress.Loopback, port);
+        listener.Start();
+        port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var current = listener;
+        new Thread(() => Accept(current)) { IsBackground = true }.Start();
+    }
 
     // Starts a server on the content folder beside the program and points http_proxy and YOUTUBE_STREAMS at it.
     public static ContentServer StartForApp()
@@ -31,13 +41,13 @@ public class ContentServer
 
     public void Stop() => listener.Stop();
 
-    void Accept()
+    void Accept(TcpListener current)
     {
         try
         {
             while (true)
             {
-                var client = listener.AcceptTcpClient();
+                var client = current.AcceptTcpClient();
                 new Thread(() => Serve(client)) { IsBackground = true }.Start();
             }
         }
