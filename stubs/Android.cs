@@ -16,7 +16,7 @@ namespace UnityEngine
         public T Call<T>(string method, params object[] args)
         {
             if (method == "putExtra") values[(string)args[0]] = args[1];
-            else values[method] = args[0];
+            else values[method.Substring(3).ToLower()] = args[0];
             return (T)(object)this;
         }
 

@@ -9,12 +9,17 @@ using Xunit;
 
 public static class App
 {
-    public static string Data;
+    public static readonly string Data = Path.Combine(Path.GetTempPath(), "showroom-tests");
 
+    static App()
+    {
+        Player.Server = ContentServer.StartForApp();
+    }
+
+    // Starts the app afresh on an empty data folder.
     public static void Start(int width = 1080, int height = 1920)
     {
-        if (Player.Server == null) Player.Server = ContentServer.StartForApp();
-        Data = Path.Combine(Path.GetTempPath(), "showroom-tests-" + Guid.NewGuid().ToString("N"));
+        if (Directory.Exists(Data)) Directory.Delete(Data, true);
         Player.Start(width, height, Data);
     }
 
@@ -54,4 +59,13 @@ public static class App
     }
 
     public static int Files(int showroom) => Enumerable.Range(0, 13).Count(i => File.Exists(Path.Combine(Data, "showroom", showroom.ToString(), i.ToString())));
+}
+
+// Each test leaves no data folder behind.
+public abstract class AppTests : IDisposable
+{
+    public void Dispose()
+    {
+        if (Directory.Exists(App.Data)) Directory.Delete(App.Data, true);
+    }
 }

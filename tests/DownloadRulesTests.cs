@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class DownloadRulesTests
+public class DownloadRulesTests : AppTests
 {
     static T Build<T>(Action<T> setup = null) where T : MonoBehaviour, new()
     {

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class MenuAndPromotionTests
+public class MenuAndPromotionTests : AppTests
 {
     [Fact]
     public void MainMenuStartsOnItsCanvasWithTheShowroomSceneWaiting()

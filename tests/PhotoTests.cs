@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class PhotoTests
+public class PhotoTests : AppTests
 {
     static string Text(string name) => App.Obj(name).GetComponent<Text>().text;
     static string Skybox => RenderSettings.skybox?.name;

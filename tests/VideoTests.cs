@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class VideoTests
+public class VideoTests : AppTests
 {
     static string Text(string name) => App.Obj(name).GetComponent<Text>().text;
     static MediaPlayerCtrl PlayerOn(string name) => App.Obj(name).GetComponent<MediaPlayerCtrl>();
