@@ -35,8 +35,7 @@ public class MenuAndPromotionTests : AppTests
     public void WebLinksOpenTheBrowser()
     {
         App.Start();
-        string menu = App.Run("send controllerMainMenu loadWebZalrerex", "send controllerMainMenu loadWebJunquera", "send controllerMainMenu loadWebFacebool",
-            "send controllerMainMenu loadWebTwitter", "send controllerMainMenu loadWebInstagram", "send controllerMainMenu loadWebLinkedin");
+        string menu = App.Run(typeof(controllerMainMenu).GetMethods().Where(m => m.Name.StartsWith("loadWeb")).Select(m => "send controllerMainMenu " + m.Name).ToArray());
         Assert.Equal(6, menu.Split('\n').Count(l => l.StartsWith("OpenURL http")));
         App.Promotion("Alba");
         string showrooms = App.Run("send MainController loadCurrentUrl", "send MainController loadWebLobe", "send MainController loadWebLinkedin");
