@@ -98,7 +98,7 @@ public class ARTests : AppTests
         {
             App.Run("send ControllerInterfaceAR changeToRecordVideo", "wait 2.1");
             Assert.True(RecordVideo.isRunning && App.Shown("panelRecordVideoV"));
-            Assert.Equal("Grabando: 00:02", App.Obj("textoRecordV").GetComponent<Text>().text);
+            Assert.Equal("Grabando: 00:02", App.Text("textoRecordV"));
             string stopped = App.Run("send ControllerInterfaceAR stopVideo", "wait 0.1");
             Assert.Contains("Gallery " + RecordVideo.filePath, stopped);
             Assert.Matches(@"^video 720x1280 25 fps, 5[0-9] frames", File.ReadAllText(RecordVideo.filePath));

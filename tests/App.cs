@@ -48,6 +48,14 @@ public static class App
 
     public static GameObject Obj(string name) => GameObject.All.First(g => g.name.Equals(name, StringComparison.OrdinalIgnoreCase));
     public static bool Shown(string name) => Obj(name).activeInHierarchy;
+    public static string Text(string name) => Obj(name).GetComponent<UnityEngine.UI.Text>().text;
+
+    // Dates a photo from before the app's cut-off day.
+    public static void Backdate(string path)
+    {
+        File.SetCreationTime(path, new DateTime(2016, 5, 1));
+        File.SetLastWriteTime(path, new DateTime(2016, 5, 1));
+    }
     public static T Get<T>() where T : class => GameObject.All.Select(g => g.GetComponent<T>()).First(c => c != null);
 
     // Writes photos 0..count-1 of a showroom as the download would.

@@ -56,12 +56,7 @@ public class DownloadRulesTests : AppTests
         App.Start();
         App.Photos(1, 3);
         App.Photos(3, 2);
-        foreach (var old in new[] { "1/0", "3/1" })
-        {
-            string path = Path.Combine(App.Data, "showroom", old);
-            File.SetCreationTime(path, new DateTime(2017, 1, 1));
-            File.SetLastWriteTime(path, new DateTime(2017, 1, 1));
-        }
+        foreach (var old in new[] { "1/0", "3/1" }) App.Backdate(Path.Combine(App.Data, "showroom", old));
         Build<clearPreviousShowrooms>(c => c.skyboxNumber = new[] { 12, 11, 13, 11, 12 });
         Assert.False(File.Exists(Path.Combine(App.Data, "showroom", "1", "0")));
         Assert.False(File.Exists(Path.Combine(App.Data, "showroom", "3", "1")));

@@ -50,8 +50,7 @@ public class MenuAndPromotionTests : AppTests
         App.Start();
         App.Photos(3, 4);
         App.Photos(1, 12);
-        File.SetLastWriteTime(Path.Combine(App.Data, "showroom", "1", "5"), new DateTime(2016, 5, 1));
-        File.SetCreationTime(Path.Combine(App.Data, "showroom", "1", "5"), new DateTime(2016, 5, 1));
+        App.Backdate(Path.Combine(App.Data, "showroom", "1", "5"));
         App.Run("send controllerMainMenu changeToShowRoomScene", "send loadScene loadMainScene", "wait 0.3");
         Assert.Equal(0, App.Files(3));
         Assert.Equal(0, App.Files(1));
@@ -85,7 +84,7 @@ public class MenuAndPromotionTests : AppTests
         Assert.Equal(InterfaceController.state.Promocion, InterfaceController.currentState);
         Assert.True(App.Shown("Logos0") && App.Shown("Foto") && App.Shown("IconoAR") && App.Shown("IconoPDF") && App.Shown("Borrar"));
         Assert.False(App.Shown("Descargar") || App.Shown("Logos1") || App.Shown("Video"));
-        Assert.Equal("WWW.PROMOTION1.EXAMPLE", App.Obj("UrlPromotionTexto").GetComponent<Text>().text);
+        Assert.Equal("WWW.PROMOTION1.EXAMPLE", App.Text("UrlPromotionTexto"));
         Assert.Equal("Fondo_Gris", App.Obj("Fondo").GetComponent<Image>().sprite.name);
         App.Run("send MainController atras", "send Photo selectShowRoom Unique");
         Assert.True(App.Shown("Descargar") && App.Shown("Logos1"));

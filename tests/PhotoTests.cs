@@ -9,7 +9,6 @@ using Xunit;
 
 public class PhotoTests : AppTests
 {
-    static string Text(string name) => App.Obj(name).GetComponent<Text>().text;
     static string Skybox => RenderSettings.skybox?.name;
 
     // Runs the body with the download server gone, or answering nothing when stalled.
@@ -28,10 +27,10 @@ public class PhotoTests : AppTests
         App.Promotion("Basa");
         App.Run("send MainController descargar", "wait 2.5");
         Assert.True(App.Shown("panelDescargando") && App.Shown("Cancelar"));
-        Assert.Matches("^[23]/12$", Text("textoCargando"));
-        Assert.Matches(@"^0\.00MB / 21\.20MB$", Text("textoMB"));
+        Assert.Matches("^[23]/12$", App.Text("textoCargando"));
+        Assert.Matches(@"^0\.00MB / 21\.20MB$", App.Text("textoMB"));
         App.Run("wait 10.5");
-        Assert.Equal("DESCARGA COMPLETADA", Text("textoFinalizar"));
+        Assert.Equal("DESCARGA COMPLETADA", App.Text("textoFinalizar"));
         Assert.Equal(12, App.Files(1));
         Assert.Equal("showroom1_7\n", File.ReadAllText(Path.Combine(App.Data, "showroom", "1", "7")));
         App.Run("wait 2.2");
@@ -44,7 +43,7 @@ public class PhotoTests : AppTests
     {
         App.Promotion("Lagos");
         App.Run("send MainController descargar", "wait 2.5", "send MainController cancelarDescarga", "wait 1.2");
-        Assert.Equal("DESCARGA CANCELADA", Text("textoFinalizar"));
+        Assert.Equal("DESCARGA CANCELADA", App.Text("textoFinalizar"));
         Assert.Equal(0, App.Files(4));
         App.Run("wait 2.2");
         Assert.True(App.Shown("Descargar"));
@@ -60,7 +59,7 @@ public class PhotoTests : AppTests
         WithoutServer(() =>
         {
             App.Run("send MainController descargar", "wait 5.5");
-            Assert.Equal("COMPRUEBA LA CONEXIÓN", Text("textoFinalizar"));
+            Assert.Equal("COMPRUEBA LA CONEXIÓN", App.Text("textoFinalizar"));
         }, stalled);
         Assert.Equal(0, App.Files(2));
         App.Run("wait 2");
@@ -74,7 +73,7 @@ public class PhotoTests : AppTests
         App.Photos(3, 13);
         File.WriteAllText(Path.Combine(App.Data, "showroom", "3", "4"), "kept");
         WithoutServer(() => App.Run("send MainController descargar", "wait 0.5"));
-        Assert.Equal("DESCARGA COMPLETADA", Text("textoFinalizar"));
+        Assert.Equal("DESCARGA COMPLETADA", App.Text("textoFinalizar"));
         Assert.Equal("kept", File.ReadAllText(Path.Combine(App.Data, "showroom", "3", "4")));
     }
 
@@ -89,7 +88,7 @@ public class PhotoTests : AppTests
         Assert.Equal(12, App.Files(1));
         App.Run("send Photo selectShowRoom Basa", "send MainController borrar", "send MainController borrarConfirmado");
         Assert.Equal(0, App.Files(1));
-        Assert.Equal("FOTOS ELIMINADAS", Text("textoFinalizar"));
+        Assert.Equal("FOTOS ELIMINADAS", App.Text("textoFinalizar"));
         Assert.Equal(InterfaceController.state.Inicial, InterfaceController.currentState);
         App.Run("wait 2.2");
         Assert.True(App.Obj("Descargar").activeSelf);

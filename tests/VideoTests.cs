@@ -5,7 +5,6 @@ using Xunit;
 
 public class VideoTests : AppTests
 {
-    static string Text(string name) => App.Obj(name).GetComponent<Text>().text;
     static MediaPlayerCtrl PlayerOn(string name) => App.Obj(name).GetComponent<MediaPlayerCtrl>();
 
     // A seek as the scrollbar reports it while the finger is on it.
@@ -30,7 +29,7 @@ public class VideoTests : AppTests
         App.Run("send controllerMainMenu activateVerVideo", "send controllerMainMenu playVideo1", "wait 1.5");
         Assert.Equal(InterfaceController.state.modoVideoDigital, InterfaceController.currentState);
         Assert.False(App.Shown("canvasGeneral"));
-        Assert.Equal("00:04", Text("finalTime"));
+        Assert.Equal("00:04", App.Text("finalTime"));
         App.Run("wait 4");
         Assert.True(App.Shown("canvasGeneral"));
         Assert.False(App.Shown("ModuloVideoDigital") || App.Shown("canvasVideoAux"));
@@ -75,7 +74,7 @@ public class VideoTests : AppTests
         Assert.Equal(paused, media.GetSeekPosition());
         Seek("videoDigitalController", 0.5f);
         Assert.InRange(media.GetSeekPosition(), 1950, 2050);
-        Assert.Equal("00:02", Text("currentTime"));
+        Assert.Equal("00:02", App.Text("currentTime"));
         App.Run("send videoDigitalController playVideo", "wait 0.5");
         Assert.True(media.GetSeekPosition() > 2300);
         App.Run("send videoDigitalController changeQuality 720", "wait 0.3");
