@@ -72,6 +72,7 @@ public static class Player
             case "send": Send(a[1], a[2], a.Skip(3).ToArray()); Frame(); break;
             case "tap": Pointer(new Vector3(F(1), F(2), 0), new Vector3(F(1), F(2), 0)); break;
             case "drag": Pointer(new Vector3(F(1), F(2), 0), new Vector3(F(3), F(4), 0)); break;
+            case "slide": Slide(a[1], F(2)); break;
             case "key": Input.key = (KeyCode)Enum.Parse(typeof(KeyCode), a[1]); Frame(); break;
             case "tilt": Input.deviceOrientation = (DeviceOrientation)Enum.Parse(typeof(DeviceOrientation), a[1]); Frame(); break;
             case "wait": Wait(F(1)); break;
@@ -91,6 +92,24 @@ public static class Player
             Input.mousePosition = from + new Vector3((to.x - from.x) * i / 10, (to.y - from.y) * i / 10, 0);
             Frame();
         }
+        Input.held = false;
+        Input.up = true;
+        Frame();
+    }
+
+    // A finger on the scrollbar of that name moves it to the value: its value-change call, the holding script's changeScrollValue, runs with the finger down.
+    static void Slide(string bar, float value)
+    {
+        Input.down = Input.held = true;
+        Frame();
+        foreach (var script in GameObject.All.Where(g => g.activeInHierarchy).SelectMany(g => g.Components).OfType<MonoBehaviour>().ToList())
+            foreach (var f in script.GetType().GetFields().Where(f => f.FieldType == typeof(Scrollbar)))
+                if (f.GetValue(script) is Scrollbar s && s.gameObject.name == bar && s.gameObject.activeInHierarchy)
+                {
+                    s.value = value;
+                    Send(script.GetType().Name, "changeScrollValue");
+                }
+        Frame();
         Input.held = false;
         Input.up = true;
         Frame();

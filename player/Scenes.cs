@@ -1,4 +1,4 @@
-// The app's two scenes, built and wired as the scene files would: one object per name, scripts under the module that activates them.
+// The app's two scenes, built and wired as the scene files would: one object per name in the scene or in its own video or AR module, scripts under the module that activates them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,12 +13,12 @@ public class Scenes
     readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
     GameObject defaultParent;
 
-    // Where an object sits inside a canvas or screen; every other object sits under the module of the script that names it.
+    // Where an object sits inside a canvas, screen or panel; every other object sits under the module of the script that names it.
     static readonly Dictionary<string, string> parents = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
     static readonly Dictionary<string, string> aliases = new Dictionary<string, string>
     {
         ["scrMediaAudio"] = "sphereAudio", ["Panel"] = "infoPanelV", ["Panel2"] = "panelInfoTop", ["PanelH"] = "infoPanelH", ["PanelH2"] = "panelInfoHTop",
-        ["CanvasVertical"] = "CanvasV", ["CanvasHorizontal"] = "CanvasH",
+        ["CanvasVertical"] = "CanvasV", ["CanvasHorizontal"] = "CanvasH", ["Warning"] = "warningVideo", ["panelWarning"] = "PanelwarningVideo",
     };
     static readonly Dictionary<string, Type> extras = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
     {
@@ -30,48 +30,43 @@ public class Scenes
     static Scenes()
     {
         void Put(string parent, string children) { foreach (var c in children.Split(' ')) parents[c] = parent; }
-        Put("MainCanvas", "BarraSuperior Atras PanelConfirmacion PanelGif PanelGifVideo Fundido FundidoSuave PanelEvitarClicksRapidos hightQuality "
+        Put("MainCanvas", "BarraSuperior Atras PanelConfirmacion PanelGif PanelGifVideo Fundido FundidoSuave PanelEvitarClicksRapidos hightQuality panelDescargando "
             + string.Join(" ", Enumerable.Range(0, 7).Select(i => "pantallas" + i)));
         Put("canvasVertical", "Gif1 WarningV FlechaIzquierda FlechaDerecha");
         Put("canvasHorizontal", "Gif2 WarningH FlechaIzquierda2 FlechaDerecha2");
         Put("canvasCardBoard", "Gif3 WarningC");
-        Put("CanvasV", "panelMainV panelLlavesV panelSharePhotoV panelRecordVideoV panelShareVideoV flashOnV flashOffV textoRecordV infoPanelV panelInfoTop");
-        Put("CanvasH", "panelMainH panelLlavesH panelSharePhotoH panelRecordVideoH panelShareVideoH flashOnH flashOffH textoRecordH infoPanelH panelInfoHTop");
+        Put("CanvasV", "panelMainV panelLlavesV panelSharePhotoV panelRecordVideoV panelShareVideoV flashOnV flashOffV infoPanelV panelInfoTop");
+        Put("CanvasH", "panelMainH panelLlavesH panelSharePhotoH panelRecordVideoH panelShareVideoH flashOnH flashOffH infoPanelH panelInfoHTop");
         Put("pantallas0", string.Join(" ", Enum.GetNames(typeof(MainController.showRoom))) + " ScrollPromocion");
         Put("pantallas1", "UrlPromotionTexto Foto Video Video2 Video360 IconoAR IconoPDF IconoPDFGrande IconoPDFArqus IconoInfo Web ILOBEAticos Descargar Borrar Fondo urlLobe "
             + string.Join(" ", Enumerable.Range(0, 12).Select(i => "Logos" + i)));
-        Put("pantallas3", "panelDescargando textoCargando textoMB textoFinalizar Cancelar");
+        Put("panelDescargando", "textoCargando textoMB textoFinalizar Cancelar");
+        Put("panelRecordVideoV", "textoRecordV");
+        Put("panelRecordVideoH", "textoRecordH");
+        Put("panelInfo", "horario_GO");
     }
 
     Scenes(GameObject defaultParent) { this.defaultParent = defaultParent; }
 
-    GameObject Obj(string name, GameObject parent = null)
+    // The object of that name in the scene, or in the video or AR module given as scope, which holds its own.
+    GameObject Obj(string name, GameObject scope = null)
     {
-        if (objects.TryGetValue(name, out var g)) return g;
-        if (defaultParent != null && parents.TryGetValue(name, out var p)) parent = Obj(p, parent);
-        return objects[name] = new GameObject(name, parent ?? defaultParent);
+        if (scope == defaultParent) scope = null;
+        string key = scope == null ? name : scope.name + "/" + name;
+        if (objects.TryGetValue(key, out var g)) return g;
+        var parent = scope ?? defaultParent;
+        if (defaultParent != null && parents.TryGetValue(name, out var p)) parent = Obj(p, scope);
+        return objects[key] = new GameObject(name, parent);
     }
 
-    T Add<T>(string name, GameObject parent = null) where T : Component, new() => Obj(name, parent).AddComponent<T>();
+    T Add<T>(string name, GameObject scope = null) where T : Component, new() => Obj(name, scope).AddComponent<T>();
 
-    void Inactive(string names) { foreach (var n in names.Split(' ')) Obj(n).SetActive(false); }
+    void Inactive(string names, GameObject scope = null) { foreach (var n in names.Split(' ')) Obj(n, scope).SetActive(false); }
 
     static GameObject ModuleOf(GameObject g)
     {
         for (; g != null; g = g.parent) if (g.name.StartsWith("modulo", StringComparison.OrdinalIgnoreCase)) return g;
         return null;
-    }
-
-    // An object that scripts of two modules name sits outside both.
-    static GameObject Shared(GameObject g, GameObject module)
-    {
-        var own = ModuleOf(g);
-        if (own != null && module != null && own != module && own == g.parent)
-        {
-            own.children.Remove(g);
-            g.parent = null;
-        }
-        return g;
     }
 
     // Fills every public field left empty, as the scene file would.
@@ -92,10 +87,12 @@ public class Scenes
     object Value(Type type, string name, GameObject module, MonoBehaviour script)
     {
         if (aliases.TryGetValue(name, out var alias)) name = alias;
-        if (type == typeof(GameObject)) return Shared(Obj(name, module), module);
+        if (type == typeof(GameObject)) return Obj(name, module);
         if (type == typeof(Material)) return new Material(name);
         if (typeof(Texture).IsAssignableFrom(type)) return new Texture2D(4, 4, TextureFormat.RGB24, false) { name = name };
         if (type == typeof(int[])) return PhotoCounts;
+        // The info panel holds its own twelve logos, apart from the promotion page's.
+        if (script is ControllerInfo && name == "Logos") return Enumerable.Range(0, 12).Select(i => new GameObject("Logos" + i, Obj("panelInfo"))).ToArray();
         if (type.IsArray)
         {
             var element = type.GetElementType();
@@ -115,7 +112,7 @@ public class Scenes
         }
         if (typeof(Component).IsAssignableFrom(type))
         {
-            var g = Shared(Obj(name, module), module);
+            var g = Obj(name, module);
             return g.Components.FirstOrDefault(type.IsInstanceOfType) ?? g.AddComponent(type);
         }
         return null;
@@ -124,8 +121,8 @@ public class Scenes
     void Finish()
     {
         Wire();
-        foreach (var e in extras)
-            if (objects.TryGetValue(e.Key, out var g) && g.Components.All(c => !e.Value.IsInstanceOfType(c))) g.AddComponent(e.Value);
+        foreach (var g in objects.Values)
+            if (extras.TryGetValue(g.name, out var type) && g.Components.All(c => !type.IsInstanceOfType(c))) g.AddComponent(type);
     }
 
     // Scene 0: the main menu and its video module.
@@ -141,7 +138,7 @@ public class Scenes
         s.Add<YoutubeVideo>("ModuloVideoDigital");
         s.Add<MediaPlayerCtrl>("plano", module);
         s.Finish();
-        s.Inactive("canvasConexion Gif Play");
+        s.Inactive("canvasConexion Gif Play", module);
         Engine.EndBuild();
     }
 
@@ -188,10 +185,12 @@ public class Scenes
         s.Add<Camera>("ARCamera", ar);
         s.Add<RecordVideo>("ARCamera", ar);
         s.Finish();
-        s.Inactive("moduloDigital moduloVR moduloAR showroom1 showroom2 showroom3 showroom4 showroom5 infoPanelV panelInfoTop infoPanelH panelInfoHTop "
-            + "WarningV WarningH WarningC canvasConexion Gif camaraVideo camaraTochaObjeto PlanoRojoCardboard panelDescargando textoFinalizar Play "
-            + "canvasVideoPanelCardboard panelConfirmacionShowRoom Borrar "
-            + "panelSharePhotoV panelRecordVideoV panelShareVideoV panelSharePhotoH panelRecordVideoH panelShareVideoH");
+        s.Inactive("moduloDigital moduloVR moduloAR showroom1 showroom2 showroom3 showroom4 showroom5 WarningV WarningH WarningC "
+            + "camaraTochaObjeto PlanoRojoCardboard panelDescargando textoFinalizar panelConfirmacionShowRoom Borrar iconoOtro1 iconoOtro2 iconoOtro3");
+        s.Inactive("canvasConexion Gif Play", digital);
+        s.Inactive("canvasConexion Gif Play camaraVideo canvasVideoPanelCardboard canvasCardboard", vr);
+        s.Inactive("infoPanelV panelInfoTop infoPanelH panelInfoHTop panelSharePhotoV panelRecordVideoV panelShareVideoV "
+            + "panelSharePhotoH panelRecordVideoH panelShareVideoH", ar);
         Engine.EndBuild();
     }
 }

@@ -103,6 +103,7 @@ public class ARTests : AppTests
             Assert.Contains("Gallery " + RecordVideo.filePath, stopped);
             Assert.Matches(@"^video 720x1280 25 fps, 5[0-9] frames", File.ReadAllText(RecordVideo.filePath));
             Assert.True(App.Shown("panelShareVideoV") && Sprite("videoShareVertical") != null);
+            Assert.False(App.Shown("textoRecordV"));
             string shared = App.Run("send ShareVideo ButtonShare", "wait 0.05");
             Assert.Contains("type=video/mpeg", shared);
             Assert.Contains("STREAM=file://" + RecordVideo.filePath, shared);

@@ -46,7 +46,8 @@ public static class App
         return output.ToString();
     }
 
-    public static GameObject Obj(string name) => GameObject.All.First(g => g.name.Equals(name, StringComparison.OrdinalIgnoreCase));
+    // The object of that name, the shown one where two modules hold one each.
+    public static GameObject Obj(string name) => GameObject.All.Where(g => g.name == name).OrderBy(g => !g.activeInHierarchy).First();
     public static bool Shown(string name) => Obj(name).activeInHierarchy;
     public static string Text(string name) => Obj(name).GetComponent<UnityEngine.UI.Text>().text;
 

@@ -24,6 +24,7 @@ public class MenuAndPromotionTests : AppTests
         App.Start();
         App.Run("send controllerMainMenu changeToShowRoomScene");
         Assert.True(App.Shown("GIF"));
+        Assert.False(App.Shown("Gif"));
         Assert.True(App.Get<Animator>().bools["cambio"]);
         App.Run("send loadScene loadMainScene", "wait 0.6");
         Assert.Equal(InterfaceController.state.Inicial, InterfaceController.currentState);
@@ -157,7 +158,7 @@ public class MenuAndPromotionTests : AppTests
     {
         App.Promotion("Basa");
         App.Run("send ControllerInfo openInfo");
-        Assert.True(App.Shown("panelInfo") && App.Shown("Logos0"));
+        Assert.True(App.Shown("panelInfo") && App.Shown("Logos0") && App.Shown("horario_GO"));
         Assert.Equal(InterfaceController.state.PromocionInfo, InterfaceController.currentState);
         string printed = App.Run("send ControllerInfo call", "send ControllerInfo SendEmail", "send ControllerInfo pdf", "send ControllerInfo pdfPortada",
             "send ControllerInfo pdfArqus", "send ControllerInfo openMaps");
@@ -168,14 +169,15 @@ public class MenuAndPromotionTests : AppTests
             "OpenURL http://www.promotora.example/www/AplicacionInfo/PDF/Arqus_foto.pdf",
             "OpenURL https://www.google.com/maps/place/Showroom+Promocion+A" }, printed.Trim().Split('\n'));
         App.Run("key Escape");
-        Assert.False(App.Shown("panelInfo"));
+        Assert.False(App.Shown("panelInfo") || App.Shown("horario_GO"));
         Assert.Equal(InterfaceController.state.Promocion, InterfaceController.currentState);
 
-        App.Run("send ControllerInfo openInfoMinerva");
+        App.Run("send MainController atras", "send Photo selectShowRoom Minerva", "send ControllerInfo openInfoMinerva");
         Assert.True(App.Shown("Logos10"));
         Assert.Contains("Showroom+Promocion+I", App.Run("send ControllerInfo openMaps"));
         App.Run("send ControllerInfo closeInfo");
-        Assert.False(App.Shown("panelInfo"));
+        Assert.False(App.Shown("panelInfo") || App.Shown("Logos10"));
+        Assert.True(App.Shown("Logos3"));
     }
 
     [Fact]
@@ -191,8 +193,11 @@ public class MenuAndPromotionTests : AppTests
     public void SmallHelpersHideAndSwapTheirObjects()
     {
         App.Showrooms();
+        Assert.False(App.Shown("iconoOtro1") || App.Shown("warningVideo"));
+        App.Obj("warningVideo").SetActive(true);
+        App.Obj("PanelwarningVideo").SetActive(true);
         App.Run("send hideObject hide", "send hideCube hidecube", "send desconectarWarningVideo desconectar", "send controllerLetraBotonesShowRoom activateShowRoomMenu");
-        Assert.False(App.Shown("g") || App.Shown("Cube") || App.Shown("Warning") || App.Shown("panelWarning") || App.Shown("controllerLetraBotonesShowRoom"));
+        Assert.False(App.Shown("g") || App.Shown("Cube") || App.Shown("warningVideo") || App.Shown("PanelwarningVideo") || App.Shown("controllerLetraBotonesShowRoom"));
         Assert.True(App.Shown("iconoOtro1") && App.Shown("iconoOtro2") && App.Shown("iconoOtro3"));
         var gif = App.Obj("movGif").GetComponent<Renderer>().material;
         var first = gif.mainTexture;

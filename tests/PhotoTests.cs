@@ -89,6 +89,7 @@ public class PhotoTests : AppTests
         App.Run("send Photo selectShowRoom Basa", "send MainController borrar", "send MainController borrarConfirmado");
         Assert.Equal(0, App.Files(1));
         Assert.Equal("FOTOS ELIMINADAS", App.Text("textoFinalizar"));
+        Assert.True(App.Shown("textoFinalizar") && App.Shown("pantallas0"));
         Assert.Equal(InterfaceController.state.Inicial, InterfaceController.currentState);
         App.Run("wait 2.2");
         Assert.True(App.Obj("Descargar").activeSelf);

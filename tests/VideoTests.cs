@@ -7,17 +7,6 @@ public class VideoTests : AppTests
 {
     static MediaPlayerCtrl PlayerOn(string name) => App.Obj(name).GetComponent<MediaPlayerCtrl>();
 
-    // A seek as the scrollbar reports it while the finger is on it.
-    static void Seek(string controller, float value)
-    {
-        App.Obj("scroll").GetComponent<Scrollbar>().value = value;
-        Input.held = true;
-        App.Run("send " + controller + " changeScrollValue");
-        Input.held = false;
-        Input.up = true;
-        App.Run("wait 0.05");
-    }
-
     [Fact]
     public void MainMenuVideosPlayAndReturnToTheMenu()
     {
@@ -65,6 +54,11 @@ public class VideoTests : AppTests
     public void PromotionVideoControls()
     {
         App.Promotion("Unique");
+        App.Run("send MainController playVideo", "wait 0.5");
+        Assert.True(App.Shown("Gif"));
+        App.Run("key Escape");
+        Assert.False(App.Shown("Gif") || App.Shown("GifCanvas"));
+        Assert.True(App.Shown("pantallas1"));
         App.Run("send MainController playVideo", "wait 1.3", "send videoDigitalController pauseVideo", "wait 0.3");
         var media = PlayerOn("plano");
         int paused = media.GetSeekPosition();
@@ -72,7 +66,7 @@ public class VideoTests : AppTests
         Assert.False(App.Shown("Pause"));
         App.Run("wait 0.3");
         Assert.Equal(paused, media.GetSeekPosition());
-        Seek("videoDigitalController", 0.5f);
+        App.Run("slide scroll 0.5");
         Assert.InRange(media.GetSeekPosition(), 1950, 2050);
         Assert.Equal("00:02", App.Text("currentTime"));
         App.Run("send videoDigitalController playVideo", "wait 0.5");
@@ -103,6 +97,9 @@ public class VideoTests : AppTests
         App.Run("wait 3.5");
         Assert.Equal(InterfaceController.state.Promocion, InterfaceController.currentState);
         Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
+        App.Run("send MainController salirVideoDigital");
+        Assert.True(App.Shown("pantallas1"));
+        Assert.False(App.Shown("canvasConexion"));
     }
 
     [Theory]
@@ -130,7 +127,7 @@ public class VideoTests : AppTests
         var video = PlayerOn("sphere");
         var audio = PlayerOn("sphereAudio");
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, audio.GetCurrentState());
-        Seek("videoController", 0.25f);
+        App.Run("slide scroll 0.25");
         Assert.InRange(video.GetSeekPosition(), 950, 1050);
         Assert.InRange(audio.GetSeekPosition(), 950, 1050);
         App.Run("send videoController playVideo", "send videoController changeQualityTo720", "wait 0.3");
