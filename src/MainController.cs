@@ -328,7 +328,7 @@ public class MainController : MonoBehaviour {
 		desactivateLogos ();
 		Logos [(int)currentShowRoom].SetActive (true);
 		urlLobe.SetActive (true);
-		int a = 5;
+		int a = 0;
 		if (urlsMostrar [(int)currentShowRoom].Equals ("WWW.FALTA.COM")) {
 			UrlPromotionTexto.SetActive(false);
 		} else {
@@ -405,7 +405,7 @@ public class MainController : MonoBehaviour {
 
 		if (showRoomActivo != null) {
 			showRoomActivo.SetActive (true);
-			if (a != 5) {
+			if (a != 0) {
 				if (f.comprobarFotosDescargadas (a)) {
 					Descargar.SetActive (false);
 					Borrar.SetActive (true);
@@ -562,7 +562,7 @@ public class MainController : MonoBehaviour {
 			camaraRight.clearFlags = CameraClearFlags.Skybox;
 
 		Gif3.SetActive (false);
-		Screen.sleepTimeout = 1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		canvasCardBoard.SetActive(false);
 			GvrViewer.Instance.VRModeEnabled = false;
 			Debug.Log ("dasdasdasdasdasdasdasdasdasdas");

@@ -151,8 +151,6 @@ public class RecordVideo :MonoBehaviour {
 	public void StartCapturing()
 	{
 		Debug.Log ("Start Record"+Time.fixedDeltaTime);
-		//Tiempo que dura el videoEnUtilizacion.
-		Time.fixedDeltaTime = 1.0f;
 
 		initialTime = Time.time;
 
@@ -162,6 +160,8 @@ public class RecordVideo :MonoBehaviour {
 			Debug.Log ("Fail");
 			return;
 		}
+		//Tiempo que dura el videoEnUtilizacion.
+		Time.fixedDeltaTime = 1.0f;
 
 		//Init CAPTURING** 
 		jvalue[] jniArgs = new jvalue[4];
@@ -182,6 +182,7 @@ public class RecordVideo :MonoBehaviour {
 		jniArgs2[0].l = AndroidJNI.NewStringUTF (filePath);
 		Debug.Log(filePath);
 		AndroidJNI.CallVoidMethod(capturingObject, startCapturingMethodID, jniArgs2);
+		AndroidJNI.DeleteLocalRef(jniArgs2[0].l);
 
 		startTime = Time.time;
 		nextCaptureTime = 0.0f;
@@ -219,7 +220,7 @@ public class RecordVideo :MonoBehaviour {
 
 		Debug.Log ("Stop Record2:" + Time.fixedDeltaTime);
 
-		Time.fixedDeltaTime = 0.0003f;
+		Time.fixedDeltaTime = 0.02f;
 	}
 
 	//Obtenemos el tiempo transcurrido de la grabacion.

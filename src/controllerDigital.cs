@@ -73,6 +73,7 @@ public class controllerDigital : MonoBehaviour {
         plano.GetComponent<Renderer>().material.mainTexture = negro;
         stopVideo();
         animacionPanel360.Play("finCanvas");
+        GvrViewer.Instance.VRModeEnabled = false;
 
         videoDigitalController.T.Abort();
         StopAllCoroutines();

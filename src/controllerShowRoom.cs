@@ -138,6 +138,8 @@ public class controllerShowRoom : MonoBehaviour {
 						if (progressBarAux == wwwBundle.progress) {
 							progressBarAvanza++;	
 							Debug.Log (progressBarAvanza);
+						} else {
+							progressBarAvanza = 0;
 						}
 
 						if (progressBarAvanza >= 4) {
@@ -162,6 +164,8 @@ public class controllerShowRoom : MonoBehaviour {
                         textoCargando.GetComponentInChildren<Text>().text = (i + 1) + "/" + skyboxNumber;
 						textoMB.text = (tamano / 1000000).ToString("0.00") + "MB" + " / " + tamanoTotal[numShowRoom - 1].ToString("0.00") + "MB";
 					}
+					if (bundleWWW[i] != wwwBundle)
+						wwwBundle.Dispose ();
 				} else {
                     System.IO.FileInfo fileInfo = new System.IO.FileInfo(fileName);
                     tamano = tamano + fileInfo.Length;
@@ -260,6 +264,7 @@ public class controllerShowRoom : MonoBehaviour {
 					if (progressBarAvanza >= 12) {
 						Debug.Log ("LENTO 4");
 						progressBarAvanza = 0;
+						bundleWWW[i].Dispose();
 						bundleWWW [i] = new WWW (BundleURL + i);
 
 						if (canvasVertical.activeSelf) {
@@ -435,7 +440,7 @@ public class controllerShowRoom : MonoBehaviour {
 		Debug.Log ("verSiguiente: " + verSiguiente);
 		if (verSiguiente) {
 
-			StopCoroutine (VerShowRoom ());
+			StopCoroutine ("VerShowRoom");
 			Debug.Log ("SIGUIENTE");
 
 			if (i == -1) {
@@ -449,12 +454,12 @@ public class controllerShowRoom : MonoBehaviour {
 			if (i + 1 < skyboxNumber) {
 				i++;
 
-				StartCoroutine (VerShowRoom ());
+				StartCoroutine ("VerShowRoom");
 
 			} 
 			else if (!check){
 				i = 0;
-				StartCoroutine (VerShowRoom ());
+				StartCoroutine ("VerShowRoom");
 			}
 			else {
 				Gif3.SetActive(false);
@@ -474,13 +479,13 @@ public class controllerShowRoom : MonoBehaviour {
 
 
 	public void anteriorFoto () {
-		StopCoroutine (VerShowRoom ());
+		StopCoroutine ("VerShowRoom");
 		if (i > 0) {
 			i--;
 		} else {
 			i = skyboxNumber - 1;
 		}
-		StartCoroutine (VerShowRoom ());
+		StartCoroutine ("VerShowRoom");
 	}
 
 
@@ -488,7 +493,7 @@ public class controllerShowRoom : MonoBehaviour {
 		if(firstTime){
 			i=0;
 
-			StartCoroutine(VerShowRoom());
+			StartCoroutine("VerShowRoom");
 			firstTime=false;
 		}
 	}

@@ -121,6 +121,7 @@ public class controllerVR : MonoBehaviour {
 		stopVideo ();
 		animacionPanel360.Play ("finCanvas");
 		canvasCardboard.SetActive (false);
+		GvrViewer.Instance.VRModeEnabled = false;
 
 
 	}

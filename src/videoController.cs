@@ -57,6 +57,7 @@ public class videoController : MonoBehaviour {
 	public GameObject GifCanvas;
 
 	private Thread T;
+	private int min;
 
 	void Start () {
 		controllerVR.canvasPlayerON = false;
@@ -76,7 +77,7 @@ public class videoController : MonoBehaviour {
 				// Runs on the first frame the new load is READY or PLAYING. It seeks to
 				// porcentajeSeek, which is 0 for a new video and the old position after a quality
 				// change. In 1080 mode it stops any running checkit first so only one sync loop
-				// exists.
+				// exists, and seeks the audio player too.
 				if (scrMedia.GetCurrentState () == MediaPlayerCtrl.MEDIAPLAYER_STATE.READY || scrMedia.GetCurrentState () == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING) {
 					scrMedia.SetSeekBarValue (porcentajeSeek);
 					controllerVR.canvasPlayerON = false;
@@ -84,6 +85,7 @@ public class videoController : MonoBehaviour {
 					if (is1080) {
 						StopAllCoroutines ();
 						Debug.Log ("scrMediaAudio.Play1");
+						scrMediaAudio.SetSeekBarValue (porcentajeSeek);
 						scrMediaAudio.Play ();
 						StartCoroutine (checkit ());
 					}
@@ -150,8 +152,8 @@ public class videoController : MonoBehaviour {
 	/// <summary>
 	/// The 1080 sync loop, run every 0.1 s unless paused. If the video has not moved since the last
 	/// pass, it pauses both players behind the gif and waits in 1 s steps. The wait lasts while the
-	/// lead of GetCurrentSeekPercent/100 over the seek bar is under 0.1, or the bar is at 0.9 or
-	/// more. Otherwise it pauses whichever player is over 100 ms ahead for the difference. Example:
+	/// lead of GetCurrentSeekPercent/100 over the seek bar is under 0.1 and the bar is under 0.9.
+	/// Otherwise it pauses whichever player is over 100 ms ahead for the difference. Example:
 	/// video at 5400 and audio at 5000 pauses the video for 0.4 s.
 	/// </summary>
 	IEnumerator checkit(){
@@ -166,7 +168,7 @@ public class videoController : MonoBehaviour {
 					scrMedia.Pause ();
 					scrMediaAudio.Pause ();
 					activateGif ();
-					while (((scrMedia.GetCurrentSeekPercent () / 100f) - scrMedia.GetSeekBarValue ()) < 0.1f || scrMedia.GetSeekBarValue() >= 0.9f) {
+					while (((scrMedia.GetCurrentSeekPercent () / 100f) - scrMedia.GetSeekBarValue ()) < 0.1f && scrMedia.GetSeekBarValue() < 0.9f) {
 						
 						scrMedia.Pause ();
 						scrMediaAudio.Pause ();
@@ -207,7 +209,7 @@ public class videoController : MonoBehaviour {
 					scrMedia.Pause ();
 					scrMediaAudio.Pause ();
 					activateGif ();
-					while (((scrMedia.GetCurrentSeekPercent () / 100f) - scrMedia.GetSeekBarValue ()) < 0.1f || scrMedia.GetSeekBarValue() >= 0.9f) {
+					while (((scrMedia.GetCurrentSeekPercent () / 100f) - scrMedia.GetSeekBarValue ()) < 0.1f && scrMedia.GetSeekBarValue() < 0.9f) {
 						scrMedia.Pause ();
 						scrMediaAudio.Pause ();
 						yield return new WaitForSeconds (1f);
@@ -223,7 +225,7 @@ public class videoController : MonoBehaviour {
 						float sec = (scrMedia.GetSeekPosition () - scrMediaAudio.GetSeekPosition ())/1000f;
 						scrMedia.Pause ();
 						yield return new WaitForSeconds (sec);
-						if (is1080) {
+						if (!pauseON) {
 							scrMedia.Play ();
 						}
 
@@ -291,7 +293,6 @@ public class videoController : MonoBehaviour {
 	/// controllerVR reads it once it sees the latter.
 	/// </summary>
 	private void Thread(){
-		int min = Mathf.Min (Screen.width, Screen.height);
 		string healthyEarth;
 
 		if (min < 1080) {
@@ -351,6 +352,7 @@ public class videoController : MonoBehaviour {
 		yield return new WaitForSeconds (0.1f);
 		porcentajeSeek = 0.0f;
 		numberVideo = numVideo;
+		min = Mathf.Min (Screen.width, Screen.height);
 		T = new Thread (Thread);
 		T.Start ();
 	}
@@ -390,9 +392,11 @@ public class videoController : MonoBehaviour {
 			is1080 = true;
 		} else {
 			is1080 = false;
+			GifCanvas.SetActive (false);
 		}
 		cargado = false;
 
+		porcentajeSeek = scrMedia.GetSeekBarValue ();
 		scrMedia.UnLoad ();
 		scrMediaAudio.UnLoad ();
 		sphere.GetComponent<Renderer> ().material.mainTexture = negro;
@@ -403,7 +407,6 @@ public class videoController : MonoBehaviour {
 			healthyEarth2 = youtube.RequestVideo (videos [numberVideo], 144);
 		}
 		if (!healthyEarth.Equals ("fail")) {
-			porcentajeSeek = scrMedia.GetSeekBarValue ();
 			scrMedia.Load (healthyEarth);
 			scrMedia.m_bAutoPlay = true;
 			if (is1080) {

@@ -248,6 +248,7 @@ public class videoDigitalController : MonoBehaviour {
 
 		cargado = false;
 
+		porcentajeSeek = scrMedia.GetSeekBarValue();
 		scrMedia.UnLoad ();
 
 		plano.GetComponent<Renderer> ().material.mainTexture = negro;
@@ -257,7 +258,6 @@ public class videoDigitalController : MonoBehaviour {
 
 
 		if (!url.Equals ("fail")) {
-			porcentajeSeek = scrMedia.GetSeekBarValue();
 			scrMedia.Load (url);
 			scrMedia.m_bAutoPlay = true;
 			pauseON = false;

@@ -117,14 +117,20 @@ namespace UnityEngine
             Engine.Call(this, "Awake");
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
+
+        // By name, for a method without arguments: StopCoroutine(name) stops these.
+        public Coroutine StartCoroutine(string methodName) =>
+            Begin((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null), methodName);
+
+        Coroutine Begin(IEnumerator routine, string name)
         {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + gameObject.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { routine = routine, owner = this };
+            var c = new Coroutine { routine = routine, owner = this, name = name };
             Engine.coroutines.Add(c);
             Engine.Step(c);
             return c;
@@ -133,6 +139,11 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (var c in Engine.coroutines.Where(c => c.routine == routine).ToList()) c.Stop();
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (var c in Engine.coroutines.Where(c => c.owner == this && c.name == methodName).ToList()) c.Stop();
         }
 
         public void StopAllCoroutines()
@@ -150,6 +161,7 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
+        internal string name;
         internal bool done;
         internal object waiting;
         internal float resumeAt;
@@ -178,11 +190,14 @@ namespace UnityEngine
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static bool endOfFrame;
+        // The thread that builds the scenes and runs the frames.
+        internal static System.Threading.Thread mainThread;
         // True while the host builds a scene: Awake waits until EndBuild, as in a scene load.
         public static bool building;
 
         public static void EndBuild()
         {
+            mainThread = System.Threading.Thread.CurrentThread;
             building = false;
             foreach (var b in GameObject.All.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()))
                 b.Wake();
@@ -203,6 +218,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            mainThread = System.Threading.Thread.CurrentThread;
             Time.Tick();
             SceneManagement.SceneManager.Activate();
             foreach (var b in Live().Where(b => !b.started).ToList())
@@ -286,10 +302,25 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width = 1080, height = 1920;
+        static int w = 1080, h = 1920;
+        // Read on the main thread only, as in Unity; elsewhere it throws.
+        public static int width { get => OnMainThread(w, "get_width"); set => w = value; }
+        public static int height { get => OnMainThread(h, "get_height"); set => h = value; }
+        static int OnMainThread(int value, string name) => Engine.mainThread == null || Engine.mainThread == System.Threading.Thread.CurrentThread
+            ? value : throw new UnityException(name + " can only be called from the main thread.");
         public static ScreenOrientation orientation = ScreenOrientation.Portrait;
         public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait, autorotateToPortraitUpsideDown;
         public static int sleepTimeout;
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1, SystemSetting = -2;
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
     }
 
     public static class Application

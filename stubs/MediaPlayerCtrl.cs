@@ -27,6 +27,8 @@ public class MediaPlayerCtrl : MonoBehaviour
         stream?.Dispose();
         stream = null;
         loaded = false;
+        duration = 0;
+        position = 0;
         state = MEDIAPLAYER_STATE.NOT_READY;
     }
 

@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,6 +21,45 @@ public class PhotoTests : AppTests
         if (stalled) silent.Start();
         try { body(); }
         finally { silent.Stop(); Player.Server.Start(); }
+    }
+
+    // Runs the body with a server that sends each file's four bytes one by one, 2.2 s apart.
+    static void WithSlowServer(Action body)
+    {
+        Player.Server.Stop();
+        var slow = new TcpListener(IPAddress.Loopback, new Uri(Player.Server.Url).Port);
+        slow.Start();
+        new Thread(() =>
+        {
+            try
+            {
+                while (true)
+                {
+                    var client = slow.AcceptTcpClient();
+                    new Thread(() =>
+                    {
+                        try
+                        {
+                            var stream = client.GetStream();
+                            var reader = new StreamReader(stream);
+                            while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                            var head = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: 4\r\n\r\n");
+                            stream.Write(head, 0, head.Length);
+                            for (int k = 0; k < 4; k++)
+                            {
+                                Thread.Sleep(k == 0 ? 500 : 2200);
+                                stream.WriteByte((byte)'x');
+                            }
+                            client.Close();
+                        }
+                        catch (Exception) { }
+                    }) { IsBackground = true }.Start();
+                }
+            }
+            catch (Exception) { }
+        }) { IsBackground = true }.Start();
+        try { body(); }
+        finally { slow.Stop(); Player.Server.Start(); }
     }
 
     [Fact]
@@ -64,6 +105,18 @@ public class PhotoTests : AppTests
         Assert.Equal(0, App.Files(2));
         App.Run("wait 2");
         Assert.True(App.Shown("Descargar"));
+    }
+
+    [Fact]
+    public void ASlowDownloadWithShortStallsGoesOn()
+    {
+        App.Promotion("Lagos");
+        WithSlowServer(() =>
+        {
+            App.Run("send MainController descargar", "wait 8.6");
+            Assert.Equal(1, App.Files(4));
+            Assert.True(App.Shown("panelDescargando"));
+        });
     }
 
     [Fact]
@@ -117,6 +170,11 @@ public class PhotoTests : AppTests
         App.Run("send MainController exitPhotos", "send MainController atras", "send Photo selectShowRoom Infinity", "send MainController play", "wait 2");
         Assert.Equal("showroom5_0", Skybox);
         Assert.Equal(0, App.Files(5));
+        // Back from the third photo to the last while it still streams: the third's wait for its next photo has stopped.
+        App.Run("wait 0.5", "send MainController siguienteFoto", "wait 0.2", "send MainController siguienteFoto",
+            "send MainController anteriorFoto", "send MainController anteriorFoto", "send MainController anteriorFoto", "wait 2");
+        Assert.True(App.Shown("Gif2") && App.Shown("FlechaIzquierda2"));
+        Assert.False(App.Shown("FlechaDerecha2"));
     }
 
     [Fact]
@@ -147,6 +205,7 @@ public class PhotoTests : AppTests
         Assert.Equal(CameraClearFlags.SolidColor, App.Obj("camaraLeft").GetComponent<Camera>().clearFlags);
         App.Run("key Escape");
         Assert.False(GvrViewer.Instance.VRModeEnabled || App.Shown("PlanoRojoCardboard") || App.Shown("canvasCardBoard"));
+        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
         Assert.True(App.Shown("canvasHorizontal"));
         App.Run("key Escape");
         Assert.Equal(InterfaceController.state.Promocion, InterfaceController.currentState);

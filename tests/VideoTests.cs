@@ -82,8 +82,9 @@ public class VideoTests : AppTests
         App.Run("send videoDigitalController changeQuality 1080", "wait 0.3");
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.NOT_READY, media.GetCurrentState());
         Assert.Equal("negro", App.Obj("plano").GetComponent<Renderer>().material.mainTexture.name);
-        App.Run("key Escape");
+        App.Run("send videoDigitalController changeToCardboard", "key Escape");
         Assert.Equal(1, App.Get<MainController>().pantallaActual);
+        Assert.False(GvrViewer.Instance.VRModeEnabled);
     }
 
     [Fact]
@@ -133,18 +134,34 @@ public class VideoTests : AppTests
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, video.GetCurrentState());
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.NOT_READY, audio.GetCurrentState());
         Assert.True(video.GetSeekPosition() >= 1000);
+        App.Run("send videoController changeQualityTo1080", "wait 0.5");
+        Assert.True(video.GetSeekPosition() >= 1000);
+        Assert.InRange(video.GetSeekPosition() - audio.GetSeekPosition(), -250, 250);
         App.Run("send videoController changeToCardboard");
         Assert.True(GvrViewer.Instance.VRModeEnabled && App.Shown("canvasVideoPanelCardboard"));
         App.Run("send videoController changeTo360", "send videoController changeQualityTo1440", "wait 0.3");
         Assert.False(GvrViewer.Instance.VRModeEnabled || App.Shown("canvasVideoPanelCardboard"));
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.NOT_READY, video.GetCurrentState());
         Assert.Equal("negro", App.Obj("sphere").GetComponent<Renderer>().material.mainTexture.name);
-        App.Run("key Escape");
+        App.Run("send videoController changeToCardboard", "key Escape");
         Assert.Equal(InterfaceController.state.Promocion, InterfaceController.currentState);
         Assert.True(App.Shown("moduloGlobal"));
-        Assert.False(App.Shown("moduloVR"));
+        Assert.False(App.Shown("moduloVR") || GvrViewer.Instance.VRModeEnabled);
         App.Run("send MainController playVideo360", "wait 6.5");
         Assert.True(App.Shown("pantallas1"));
+    }
+
+    [Fact]
+    public void Video360ThatStallsNearItsEndGoesOnToTheEnd()
+    {
+        App.Promotion("Minerva");
+        App.Run("send MainController playVideo360", "wait 2", "send videoController pauseVideo", "slide scroll 0.91", "send videoController playVideo");
+        var video = PlayerOn("sphere");
+        // The 1080 stream stalls for half a second.
+        for (float end = Time.time + 0.5f; Time.time < end; Player.Frame()) video.Pause();
+        App.Run("wait 1.5");
+        Assert.Equal(InterfaceController.state.Promocion, InterfaceController.currentState);
+        Assert.False(App.Shown("GifCanvas"));
     }
 
     [Fact]
