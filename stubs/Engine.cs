@@ -197,7 +197,6 @@ namespace UnityEngine
 
         public static void EndBuild()
         {
-            mainThread = System.Threading.Thread.CurrentThread;
             building = false;
             foreach (var b in GameObject.All.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()))
                 b.Wake();
@@ -315,7 +314,7 @@ namespace UnityEngine
 
     public static class SleepTimeout
     {
-        public const int NeverSleep = -1, SystemSetting = -2;
+        public const int NeverSleep = -1;
     }
 
     public class UnityException : Exception

@@ -23,7 +23,7 @@ public class PhotoTests : AppTests
         finally { silent.Stop(); Player.Server.Start(); }
     }
 
-    // Runs the body with a server that sends each file's four bytes one by one, 2.2 s apart.
+    // Runs the body with a server that sends the first file's four bytes one by one, 2.2 s apart, and answers nothing more.
     static void WithSlowServer(Action body)
     {
         Player.Server.Stop();
@@ -33,27 +33,18 @@ public class PhotoTests : AppTests
         {
             try
             {
-                while (true)
+                using (var client = slow.AcceptTcpClient())
                 {
-                    var client = slow.AcceptTcpClient();
-                    new Thread(() =>
+                    var stream = client.GetStream();
+                    var reader = new StreamReader(stream);
+                    while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                    var head = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: 4\r\n\r\n");
+                    stream.Write(head, 0, head.Length);
+                    for (int k = 0; k < 4; k++)
                     {
-                        try
-                        {
-                            var stream = client.GetStream();
-                            var reader = new StreamReader(stream);
-                            while (!string.IsNullOrEmpty(reader.ReadLine())) { }
-                            var head = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: 4\r\n\r\n");
-                            stream.Write(head, 0, head.Length);
-                            for (int k = 0; k < 4; k++)
-                            {
-                                Thread.Sleep(k == 0 ? 500 : 2200);
-                                stream.WriteByte((byte)'x');
-                            }
-                            client.Close();
-                        }
-                        catch (Exception) { }
-                    }) { IsBackground = true }.Start();
+                        Thread.Sleep(k == 0 ? 500 : 2200);
+                        stream.WriteByte((byte)'x');
+                    }
                 }
             }
             catch (Exception) { }
