@@ -57,7 +57,7 @@ public class videoController : MonoBehaviour {
 	public GameObject GifCanvas;
 
 	private Thread T;
-	private int min;
+	private int shortSide;
 
 	void Start () {
 		controllerVR.canvasPlayerON = false;
@@ -292,19 +292,19 @@ public class videoController : MonoBehaviour {
 	/// the main URL not being fail. internetOn is written before peticionTerminada because
 	/// controllerVR reads it once it sees the latter.
 	/// </summary>
-	private void Thread(){
-		string healthyEarth;
+	private void requestVideo(){
+		string url;
 
-		if (min < 1080) {
-			healthyEarth = youtube.RequestVideo (videos [numberVideo], 720);
-			controllerVR.url = healthyEarth;
+		if (shortSide < 1080) {
+			url = youtube.RequestVideo (videos [numberVideo], 720);
+			controllerVR.url = url;
 		} else {
-			healthyEarth = youtube.RequestVideo (videos [numberVideo], 1080);
-			string healthyEarth2 = youtube.RequestVideo (videos [numberVideo], 144);
-			controllerVR.url = healthyEarth; 
-			controllerVR.url2 = healthyEarth2; 
+			url = youtube.RequestVideo (videos [numberVideo], 1080);
+			string url2 = youtube.RequestVideo (videos [numberVideo], 144);
+			controllerVR.url = url; 
+			controllerVR.url2 = url2; 
 		}
-		if (!healthyEarth.Equals ("fail")) {
+		if (!url.Equals ("fail")) {
 			controllerVR.internetOn = true;
 			controllerVR.peticionTerminada = true;
 		} else {
@@ -315,7 +315,7 @@ public class videoController : MonoBehaviour {
 
 	public void videoParte2(string url, string url2){
 		
-		// Uses the same short-side rule as Thread so the mode matches the URLs requested. The gif
+		// Uses the same short-side rule as requestVideo so the mode matches the URLs requested. The gif
 		// is hidden for 720 because checkit never runs there.
 		int min = Mathf.Min (Screen.width, Screen.height);
 
@@ -352,8 +352,8 @@ public class videoController : MonoBehaviour {
 		yield return new WaitForSeconds (0.1f);
 		porcentajeSeek = 0.0f;
 		numberVideo = numVideo;
-		min = Mathf.Min (Screen.width, Screen.height);
-		T = new Thread (Thread);
+		shortSide = Mathf.Min (Screen.width, Screen.height);
+		T = new Thread (requestVideo);
 		T.Start ();
 	}
 
@@ -401,16 +401,16 @@ public class videoController : MonoBehaviour {
 		scrMediaAudio.UnLoad ();
 		sphere.GetComponent<Renderer> ().material.mainTexture = negro;
 
-		string healthyEarth = youtube.RequestVideo (videos [numberVideo], quality);
-		string healthyEarth2 = string.Empty;
+		string url = youtube.RequestVideo (videos [numberVideo], quality);
+		string url2 = string.Empty;
 		if (is1080) {
-			healthyEarth2 = youtube.RequestVideo (videos [numberVideo], 144);
+			url2 = youtube.RequestVideo (videos [numberVideo], 144);
 		}
-		if (!healthyEarth.Equals ("fail")) {
-			scrMedia.Load (healthyEarth);
+		if (!url.Equals ("fail")) {
+			scrMedia.Load (url);
 			scrMedia.m_bAutoPlay = true;
 			if (is1080) {
-				scrMediaAudio.Load (healthyEarth2);
+				scrMediaAudio.Load (url2);
 			}
 			if (is1080) {
 				scrMediaAudio.m_bAutoPlay = false;

@@ -205,11 +205,11 @@ public class videoDigitalController : MonoBehaviour {
 
 		numberVideo = numVideo;
 
-		T = new Thread(Thread);
+		T = new Thread(requestVideo);
 		T.Start();
 	}
 
-	private void Thread() {
+	private void requestVideo() {
 
 		string url;
 		url = youtube.RequestVideo (videos [numberVideo], 720);
