@@ -135,7 +135,7 @@ public class ControllerInfo : MonoBehaviour {
         horario_GO.text = "Lunes a viernes de 10 a 14 y de 17 a 20h \nSábados de 10 a 15h";
 
         desactivateLogos();
-        Logos[10].SetActive(true);
+        Logos[(int)MainController.showRoom.Mentha].SetActive(true);
 
         panelInfo.SetActive(true);
     }
@@ -157,7 +157,7 @@ public class ControllerInfo : MonoBehaviour {
 		string phoneNumberUrl = "tel://";
         if (minervaActivo)
         { 
-            phoneNumberUrl = phoneNumberUrl + phoneNumber[10];
+            phoneNumberUrl = phoneNumberUrl + phoneNumber[(int)MainController.showRoom.Mentha];
         }
         else
         {
@@ -172,7 +172,7 @@ public class ControllerInfo : MonoBehaviour {
 
         if (minervaActivo)
         {
-            emailToSend = email[10];
+            emailToSend = email[(int)MainController.showRoom.Mentha];
         }
         else
         {
@@ -182,7 +182,7 @@ public class ControllerInfo : MonoBehaviour {
         string subject = string.Empty;
         if (minervaActivo)
         { 
-            subject = MyEscapeURL("Promoción "+nombrePromocion[10]+" - App Promotora");
+            subject = MyEscapeURL("Promoción "+nombrePromocion[(int)MainController.showRoom.Mentha]+" - App Promotora");
         }
         else
         {
@@ -248,7 +248,7 @@ public class ControllerInfo : MonoBehaviour {
         string mapUrl = string.Empty;
         if (minervaActivo)
         { 
-            mapUrl = mapUrl + maps[10];
+            mapUrl = mapUrl + maps[(int)MainController.showRoom.Mentha];
         }
         else
         {
