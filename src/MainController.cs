@@ -126,7 +126,7 @@ public class MainController : MonoBehaviour {
 		cambiarPantalla (0);
 		Screen.orientation = ScreenOrientation.Portrait;
 		StartCoroutine (evitarClicks());
-        if (((float)Screen.height / (float)Screen.width) > 2f)
+        if (((float)Screen.height / Screen.width) > 2f)
         {
             panelInfo.GetComponent<RectTransform>().anchorMin = new Vector2(0, 0.08f);
             panelInfo.GetComponent<RectTransform>().anchorMax = new Vector2(1, 0.92f);
@@ -629,12 +629,10 @@ public class MainController : MonoBehaviour {
 
 	public void playVideo(){
 		videoInicial = false;
-		int a = 0;
 		//Scenia =5, Lagos =4, Unique = 1
-		a = (int)currentShowRoom;
 		moduloGlobal.SetActive (false);
 		moduloDigital.SetActive (true);
-		CD.irAVerVideo (a);
+		CD.irAVerVideo ((int)currentShowRoom);
 
 	}
 

@@ -22,7 +22,7 @@ public class ScrollPromociones : MonoBehaviour {
 		// Long side over short side, so the ratio is the same in portrait and landscape. For
 		// 1920x1080 it is about 1.778, which gives total about 2.187, anchorMin.y about -1.269 and
 		// maxScroll about 1.238 × 1920 ≈ 2378.
-		float aspectRatio = (float) Mathf.Max (Screen.height, Screen.width) / (float) Mathf.Min (Screen.height, Screen.width);  
+		float aspectRatio = (float) Mathf.Max (Screen.height, Screen.width) / Mathf.Min (Screen.height, Screen.width);  
 
 		total = 3.887877f / aspectRatio;
 

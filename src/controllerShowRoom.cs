@@ -463,10 +463,10 @@ public class controllerShowRoom : MonoBehaviour {
 			}
 			else {
 				Gif3.SetActive(false);
-				camaraLeft.backgroundColor = new Color ((float)154/(float)255, (float)36/(float)255, (float)40/(float)255);
+				camaraLeft.backgroundColor = new Color (154f/255, 36f/255, 40f/255);
 				camaraLeft.clearFlags = CameraClearFlags.SolidColor;
 
-				camaraRight.backgroundColor = new Color ((float)154/(float)255, (float)36/(float)255, (float)40/(float)255);
+				camaraRight.backgroundColor = new Color (154f/255, 36f/255, 40f/255);
 				camaraRight.clearFlags = CameraClearFlags.SolidColor;
 
 				PlanoRojoCardboard.SetActive (true);

@@ -109,7 +109,7 @@ public class controllerVR : MonoBehaviour {
 	/// stops driving the unloaded players.
 	/// </summary>
 	public void returnToVR(){
-		UnityEngine.Screen.orientation = (UnityEngine.ScreenOrientation)ScreenOrientation.Portrait;
+		Screen.orientation = ScreenOrientation.Portrait;
 
 		InterfaceController.currentState = InterfaceController.state.Promocion;
 		media.scrMedia.UnLoad ();
@@ -137,7 +137,7 @@ public class controllerVR : MonoBehaviour {
 		numVideo = video;
 		yield return new WaitForEndOfFrame ();
 
-		UnityEngine.Screen.orientation = (UnityEngine.ScreenOrientation)ScreenOrientation.LandscapeLeft;
+		Screen.orientation = ScreenOrientation.LandscapeLeft;
 
 		yield return new WaitForEndOfFrame ();
 
@@ -180,11 +180,11 @@ public class controllerVR : MonoBehaviour {
 
 
 	public void change(){
-		UnityEngine.Screen.autorotateToLandscapeLeft = true;
-		UnityEngine.Screen.autorotateToLandscapeRight = true;
-		UnityEngine.Screen.autorotateToPortrait =false;
-		UnityEngine.Screen.autorotateToPortraitUpsideDown=false;
-		UnityEngine.Screen.orientation = (UnityEngine.ScreenOrientation)ScreenOrientation.AutoRotation;
+		Screen.autorotateToLandscapeLeft = true;
+		Screen.autorotateToLandscapeRight = true;
+		Screen.autorotateToPortrait =false;
+		Screen.autorotateToPortraitUpsideDown=false;
+		Screen.orientation = ScreenOrientation.AutoRotation;
 	}
 
 	/// <summary>
@@ -195,12 +195,12 @@ public class controllerVR : MonoBehaviour {
 
 		yield return new WaitForEndOfFrame ();
 
-		UnityEngine.Screen.orientation = (UnityEngine.ScreenOrientation)ScreenOrientation.LandscapeRight;
+		Screen.orientation = ScreenOrientation.LandscapeRight;
 	
 
 		yield return new WaitForSeconds (0.2f);
 	
-		UnityEngine.Screen.orientation = (UnityEngine.ScreenOrientation)ScreenOrientation.LandscapeLeft;
+		Screen.orientation = ScreenOrientation.LandscapeLeft;
 	
 
 		yield return new WaitForSeconds (0.2f);

@@ -52,8 +52,6 @@ public class videoController : MonoBehaviour {
 	public AudioSource source;
 	private bool is1080;
 
-	private float aux;
-
 	public GameObject GifCanvas;
 
 	private Thread T;
@@ -66,7 +64,6 @@ public class videoController : MonoBehaviour {
 
 	void Update(){
 		if (InterfaceController.currentState == InterfaceController.state.modoVideo360) {
-			aux = scrMedia.GetSeekBarValue ();
 			if (scrMedia.GetSeekBarValue () >= 0.99f) {
 				GvrViewer.Instance.VRModeEnabled = false;
 
@@ -282,8 +279,7 @@ public class videoController : MonoBehaviour {
 		int sec = time/1000;
 		int min = sec/60;
 		int restoSec = sec - (min*60);
-		string seg = String.Format("{0:D2}:{1:D2}", min,restoSec);
-		return seg;
+		return String.Format("{0:D2}:{1:D2}", min,restoSec);
 	}
 
 

@@ -64,8 +64,6 @@ public class videoDigitalController : MonoBehaviour {
 
 	private bool pauseON = false;
 
-	private float aux;
-
 	public static Thread T;
 
 	void Start () {
@@ -76,8 +74,6 @@ public class videoDigitalController : MonoBehaviour {
 	void Update () {
 
 		if (InterfaceController.currentState == InterfaceController.state.modoVideoDigital) {
-
-			aux = scrMedia.GetSeekBarValue ();
 
 			if ((scrMedia.GetSeekBarValue () >= 0.99f)) {
 				if (loadScene) {
@@ -187,9 +183,7 @@ public class videoDigitalController : MonoBehaviour {
 		segundos = aux - (minutos * 60);
 
 
-		string resultado = string.Format ("{0:D2}:{1:D2}", minutos, segundos);
-
-		return resultado;
+		return string.Format ("{0:D2}:{1:D2}", minutos, segundos);
 	}
 
 
@@ -211,8 +205,7 @@ public class videoDigitalController : MonoBehaviour {
 
 	private void requestVideo() {
 
-		string url;
-		url = youtube.RequestVideo (videos [numberVideo], 720);
+		string url = youtube.RequestVideo (videos [numberVideo], 720);
 	
 		controllerDigital.url = url;
 
@@ -253,8 +246,7 @@ public class videoDigitalController : MonoBehaviour {
 
 		plano.GetComponent<Renderer> ().material.mainTexture = negro;
 
-		string url;
-		url = youtube.RequestVideo (videos [numberVideo], quality);
+		string url = youtube.RequestVideo (videos [numberVideo], quality);
 
 
 		if (!url.Equals ("fail")) {
