@@ -311,11 +311,9 @@ public class videoController : MonoBehaviour {
 
 	public void videoParte2(string url, string url2){
 		
-		// Uses the same short-side rule as requestVideo so the mode matches the URLs requested. The gif
+		// Uses the short side that requestVideo used, so the mode matches the URLs requested. The gif
 		// is hidden for 720 because checkit never runs there.
-		int min = Mathf.Min (Screen.width, Screen.height);
-
-		if (min < 1080) {
+		if (shortSide < 1080) {
 			is1080 = false;
 			GifCanvas.SetActive (false);
 		} else {
